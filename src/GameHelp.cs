@@ -18,6 +18,9 @@ public class GameHelp : MonoBehaviour {
 	// Use this for initialization
 	void  Start (){	
 		backButton.ButtonPressedEvent += OnBack;
+		playButton.ButtonPressedEvent += OnPlay;
+		leftButton.ButtonPressedEvent += OnLeft;
+		rightButton.ButtonPressedEvent += OnRight;
 		camre=GameObject.Find("MainPageCtrl").camera;
 	}
 	
@@ -110,6 +113,13 @@ public class GameHelp : MonoBehaviour {
 	
 	void TouchDeal()
 	{
+		if(Input.GetMouseButtonDown(0))
+		{
+			isTouch=true;
+			isMoving=false;
+			oldx=camre.ScreenToWorldPoint(Input.mousePosition).x;
+			oldPosition=page.transform.position;
+		}
 		if(isTouch)
 		{
 			float deltaX=-oldx+camre.ScreenToWorldPoint(Input.mousePosition).x;

@@ -88,6 +88,7 @@ public class MissionCtrl : MonoBehaviour {
 		{
 			ui.ShowLose("Missed Landing");
 			ui.LoseMenu.GetComponent<Inactivator>().Lock();
+			isShowingMenu = true;
 			GameData.isStop=true;
 		}
 	}
