@@ -16,6 +16,7 @@ namespace UnityEngine {
 			obj.destroyed = true;
 			if(obj is GameObject go) {
 				Engine.objects.Remove(go);
+				go.transform.parent = null;
 				foreach(Transform child in go.transform.children.ToArray()) Destroy(child.gameObject);
 				go.components.ForEach(c => c.destroyed = true);
 			} else if(obj is Component c) {
