@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using Xunit;
 
 // The engine's state is static: one test at a time.
@@ -231,10 +232,10 @@ public class MissionTests {
 		Level.Step();
 		TouchInput stick = Get<TouchInput>("Joystick");
 		Transform knob = stick.ControlKnobImage.transform;
-		Get<TouchArea>("Joystick").OnPointerDown(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(125, 100) });
+		Get<TouchArea>("Joystick").OnPointerDown(new PointerEventData { position = new Vector2(125, 100) });
 		Assert.Equal(125, knob.position.x);
 		Level.Stick(new Vector2(25, 0));
-		for(int i = 0; i < 10; i++) stick.OnDrag(new UnityEngine.EventSystems.PointerEventData { position = new Vector2(125, 100) });
+		for(int i = 0; i < 10; i++) stick.OnDrag(new PointerEventData { position = new Vector2(125, 100) });
 		Assert.Equal(0.5f, stick.delta.x, 3);
 		Run(30);
 		Assert.Equal(0.5f, Get<CanvasGroup>("ControlUI").alpha, 3);
