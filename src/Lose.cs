@@ -14,6 +14,7 @@ public class Lose : MonoBehaviour
         GetComponent<CanvasGroup>().blocksRaycasts = true;
         ContextMessage.text = contextMessage;
         this.gameObject.SetActive(true);
+        transform.localScale = new Vector3(1,1,1);
         SoundEffect.PlayEffect("ps_Lose", 1f, 1f, 0ul);
         GameData.isStop = true;
 

@@ -88,6 +88,7 @@ public class MissionCtrl : MonoBehaviour {
 		{
 			ui.ShowLose("Missed Landing");
 			ui.LoseMenu.GetComponent<Inactivator>().Lock();
+			controls.SetActive(false);
 			isShowingMenu = true;
 			GameData.isStop=true;
 		}
@@ -112,6 +113,7 @@ public class MissionCtrl : MonoBehaviour {
 		}
 		missionRadarPoint.Clear ();
         isShowingMenu = false;
+		controls.SetActive(true);
 		GameObject.Find("GamePlane").GetComponent<plane>().Reset();
 	}
 	

@@ -22,6 +22,7 @@ public class StuntBox : MonoBehaviour {
 			if(s != null && !s.Initiated)
 			{
 				s.Initiated = true;
+				s.Failed = false;
 			}
 
 		}

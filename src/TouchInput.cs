@@ -79,7 +79,6 @@ public class TouchInput : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 		var e = 1f;
         if(Horizontal)pos.x = Mathf.Clamp(x, initialPosition.x - Limit, initialPosition.x + Limit);
         if(Vertical)pos.y = Mathf.Clamp(y, initialPosition.y - Limit, initialPosition.y + Limit);
-        CalcDelta(pos);
 
 	 if(!BoxMode){
 		diff.x = x;diff.y = y;
@@ -100,6 +99,7 @@ public class TouchInput : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 		}
 	 }
 
+        CalcDelta(pos);
 		knobTrans.position = pos;
 	}
 

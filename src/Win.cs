@@ -39,8 +39,9 @@ public class Win : MonoBehaviour {
 		GameObject.Find("GamePlane").GetComponent<plane>().Stop();
 
 		MissionCtrl mission = GameObject.Find("a_Mission").GetComponent<MissionCtrl>();
-		// Thresholds are checked from highest to lowest. With time below tong, winlevel is not
-		// assigned here.
+		// Thresholds are checked from highest to lowest. With time below tong, winlevel stays 0.
+		winlevel = 0;
+		count = 0;
 		if(mission.time >= mission.jin)
 		{
 			winlevel = 3;

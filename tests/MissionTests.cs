@@ -56,11 +56,13 @@ public class MissionTests {
 		Assert.True(Get<AudioSource>("ps_Lose").isPlaying);
 		Assert.Equal(0, Plane.rigidbody.velocity.magnitude);
 
-		Level.Build();
+		Gui.LoseMenu.OnRetry();
 		Level.Step();
+		Assert.NotNull(GameObject.Find("ControlUI"));
 		Mission.time = 0.01f;
 		Level.Step();
 		Assert.Equal("Time up!", Gui.LoseMenu.ContextMessage.text);
+		Assert.Equal(new Vector3(1, 1, 1), Gui.LoseMenu.transform.localScale);
 		Assert.True(GameData.isStop);
 		Assert.Equal(0, Plane.rigidbody.velocity.magnitude);
 	}
@@ -74,6 +76,7 @@ public class MissionTests {
 		Run(200);
 		Assert.Equal("landmiss", Plane.state);
 		Assert.Equal("Missed Landing", Gui.LoseMenu.ContextMessage.text);
+		Assert.Null(GameObject.Find("ControlUI"));
 		Assert.Equal(0, Plane.rigidbody.velocity.magnitude);
 		Gui.LoseMenu.ContextMessage.text = "";
 		Run(5);
@@ -270,6 +273,9 @@ public class MissionTests {
 		stick.Interpolate = false;
 		stick.SetPos(75, 100);
 		Assert.Equal(-0.5f, stick.delta.x);
+		stick.BoxMode = false;
+		stick.SetPos(200, 200);
+		Assert.Equal(0.7071f, stick.delta.x, 3);
 	}
 
 	[Fact]
