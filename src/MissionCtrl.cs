@@ -31,7 +31,7 @@ public class MissionCtrl : MonoBehaviour {
 		missionList = new GameMissonTarget[points.childCount];
 		for(int i=0;i<points.childCount;i++)
 		{
-			missionList[i]=(GameMissonTarget)points.GetChild(i).GetComponent<GameMissonTarget>();
+			missionList[i]=points.GetChild(i).GetComponent<GameMissonTarget>();
 			missionList[i].init(new Color(0.7f,0.2f,0.2f,1f));
 		}
 		ActivateNextPoint ();
@@ -123,7 +123,7 @@ public class MissionCtrl : MonoBehaviour {
 		{
 			nowMissionID++;
 			missionList[nowMissionID].isNow=true;
-			ParticleSystem ps= (ParticleSystem)missionList[nowMissionID].GetComponent<ParticleSystem>();
+			ParticleSystem ps= missionList[nowMissionID].GetComponent<ParticleSystem>();
 			if(ps!=null)
 			{
 				ps.enableEmission=true;

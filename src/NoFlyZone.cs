@@ -82,7 +82,7 @@ public class NoFlyZone : MonoBehaviour {
 				Color c = Color.white;
 				// For example, 250 units away with a 500 trigger gives alpha 0.5. Beyond the
 				// trigger the last alpha is kept.
-				c.a = 1f - (float)(distance)/(distanceTrigger);
+				c.a = 1f - distance/distanceTrigger;
 				Renderers[i].material.SetColor("_Color", c);
 			}
 			
