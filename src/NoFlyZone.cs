@@ -71,12 +71,9 @@ public class NoFlyZone : MonoBehaviour {
 
 		for(int i =0; i<Renderers.Length; i++)
 		{
-			GameObject renderobj = Renderers[i].gameObject;
-			float distance = 0;
-
 			Bounds bound = Renderers[i].bounds;
 			// SqrDistance is zero inside the bounds, so alpha reaches 1 there.
-			distance = Mathf.Sqrt(bound.SqrDistance(gameplane.transform.position));
+			float distance = Mathf.Sqrt(bound.SqrDistance(gameplane.transform.position));
 			if(distance <= distanceTrigger)
 			{
 				Color c = Color.white;

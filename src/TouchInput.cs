@@ -76,7 +76,6 @@ public class TouchInput : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 		SetPos(eventData.position.x, eventData.position.y);
 	}
 	public void SetPos(float x, float y) {
-		var e = 1f;
         if(Horizontal)pos.x = Mathf.Clamp(x, initialPosition.x - Limit, initialPosition.x + Limit);
         if(Vertical)pos.y = Mathf.Clamp(y, initialPosition.y - Limit, initialPosition.y + Limit);
 
@@ -86,7 +85,6 @@ public class TouchInput : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 		// Outside the circle the knob is pulled back onto its rim, so diagonals stay within Limit;
 		// BoxMode keeps the square clamp above.
 		if(diff.sqrMagnitude > Limit * Limit){
-			e = diff.magnitude;
 			diff.Normalize();
 			if(Horizontal){
 				pos.x = diff.x * Limit;
