@@ -39,7 +39,7 @@ public class GameHelp : MonoBehaviour {
 	/// </summary>
 	public void  Reset (){
 		iTween.StopByName(page,"movepage");
-		page.transform.localPosition=new Vector3(0f,0f,0f);
+		page.transform.localPosition=Vector3.zero;
 		current=0;
 	}
 	

@@ -39,7 +39,7 @@ public class GameMissonTarget : MonoBehaviour {
                 p.enableEmission = false;
             }
             oldColor=targetObject.renderer.material.color;	
-            targetObject.renderer.material.color=new Color(c.r,c.g,c.b,c.a);
+            targetObject.renderer.material.color=c;
 			isNow=false;
 		}
 		player=GameObject.Find("GamePlane");
@@ -103,7 +103,7 @@ public class GameMissonTarget : MonoBehaviour {
 		}
 		if(targetName=="FlyPoint" &&(!isOver) && other.gameObject.name=="landCube" )
 		{
-			targetObject.renderer.material.color=new Color(0f,1f,0f,1f);
+			targetObject.renderer.material.color=Color.green;
 			// Vanishes instantly one second after the pass.
 			iTween.ScaleTo(gameObject,iTween.Hash("x",0,"y",0,"time",0,"delay",1));
 			pitch+=0.1f;

@@ -14,7 +14,7 @@ public class Lose : MonoBehaviour
         GetComponent<CanvasGroup>().blocksRaycasts = true;
         ContextMessage.text = contextMessage;
         this.gameObject.SetActive(true);
-        transform.localScale = new Vector3(1,1,1);
+        transform.localScale = Vector3.one;
         SoundEffect.PlayEffect("ps_Lose", 1f, 1f, 0ul);
         GameData.isStop = true;
 
@@ -32,7 +32,7 @@ public class Lose : MonoBehaviour
         GameObject.Find("a_Mission").GetComponent<MissionCtrl>().ResetMisson();
 
         // Scale zero hides the panel visually while it stays active.
-        transform.localScale = new Vector3(0,0,0);
+        transform.localScale = Vector3.zero;
 
     }
 }

@@ -138,7 +138,7 @@ public class Win : MonoBehaviour {
 
 	void ScaleImage(RectTransform r, TweenCallback cb = null, float delay = 0)
 	{
-		DOTween.To(()=> r.localScale, x =>r.localScale = x, new Vector3(1,1,1), duration)
+		DOTween.To(()=> r.localScale, x =>r.localScale = x, Vector3.one, duration)
 			.OnComplete(cb)
 			.SetDelay(delay)
 			.SetId(r.gameObject)

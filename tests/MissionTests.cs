@@ -62,7 +62,7 @@ public class MissionTests {
 		Mission.time = 0.01f;
 		Level.Step();
 		Assert.Equal("Time up!", Gui.LoseMenu.ContextMessage.text);
-		Assert.Equal(new Vector3(1, 1, 1), Gui.LoseMenu.transform.localScale);
+		Assert.Equal(Vector3.one, Gui.LoseMenu.transform.localScale);
 		Assert.True(GameData.isStop);
 		Assert.Equal(0, Plane.rigidbody.velocity.magnitude);
 	}
