@@ -7,7 +7,8 @@ using Xunit;
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Jobs 1 to 10, in the level that the example builds.
+// Flying, losing, retrying, the menus, stars, pause, views and the joystick, in the level that the
+// example builds.
 public class MissionTests {
 	internal static void Run(int frames) { for(int i = 0; i < frames; i++) Level.Step(); }
 	internal static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 11 to 16: scripts that a level places on its objects, driven by the engine's frame loop.
+// Scripts that a level places on its objects, driven by the engine's frame loop.
 public class ScriptTests {
 	static void Run(int frames, float deltaTime = 0.02f) { for(int i = 0; i < frames; i++) Engine.Frame(deltaTime); }
 
